@@ -1,0 +1,2 @@
+namespace calvalor.SDK.FileSystem.Helper {
+}
