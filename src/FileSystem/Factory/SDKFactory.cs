@@ -34,11 +34,20 @@ namespace calvalor.SDK.FileSystem.Factory {
 
     #region Methods to expose
     private static void AddGlobalSDKHostClasses(ISDKReceiver receiver) {
+      receiver.AddHostType("Directory", typeof(CosmoDirectory));
+      receiver.AddHostType("Environment", typeof(CosmoEnvironment));
+      receiver.AddHostType("File", typeof(CosmoFile));
+      receiver.AddHostType("Path", typeof(CosmoPath));
+      receiver.AddHostType("Process", typeof(CosmoProcess));
+      receiver.AddHostType("Registry", typeof(CosmoRegistry));
+      receiver.AddHostType("ZipFile", typeof(CosmoZipFile));
     }
     #endregion
 
     #region Methods to expose for Enums
     private static void AddGlobalSDKEnumClasses(ISDKReceiver receiver) {
+      receiver.AddHostType("ProcessVisibility", typeof(ProcessVisibility));
+      receiver.AddHostType("ZipCompressionLevel", typeof(ZipCompressionLevel));
     }
     #endregion
 

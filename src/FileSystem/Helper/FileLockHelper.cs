@@ -100,7 +100,7 @@ namespace calvalor.SDK.FileSystem.Helper {
     /// </summary>
     /// <param name="path">Pfad zur Datei</param>
     /// <returns>True, wenn die Datei gesperrt ist</returns>
-    public static bool IsFileLocked(string path) {
+    public static bool IsFileLocked(this string path) {
       // FileShare.None fails whenever any other handle is open on the file, so "locked" here means
       // opened by anyone else, not only exclusively. A path that does not exist also reports true,
       // since FileNotFoundException and DirectoryNotFoundException derive from IOException. A
@@ -124,7 +124,7 @@ namespace calvalor.SDK.FileSystem.Helper {
     /// </summary>
     /// <param name="path">Pfad zur Datei</param>
     /// <returns>FileLockInfo-Objekt mit Informationen über die Sperrung</returns>
-    public static FileLockInfo GetFileLockInfo(string path) {
+    public static FileLockInfo GetFileLockInfo(this string path) {
       // The cheap open check runs first, so the Restart Manager and process enumeration only run
       // for files that could not be opened.
       if (!IsFileLocked(path)) {
