@@ -311,7 +311,7 @@ namespace calvalor.SDK.FileSystem
 		public static async Task appendAllBytesAsync(string filePath, ITypedArray<byte> bytes)
 		{
 			// FileMode.Append creates a missing file and positions the stream at the end.
-			using var stream = new FileStream(filePath, FileMode.Append, FileAccess.ReadWrite);
+			using var stream = new FileStream(filePath, FileMode.Append, FileAccess.Write);
 			// The copy is synchronous; the returned task only completes after all bytes are
 			// written and the stream has been disposed.
 			bytes.CopyToStream(stream);
