@@ -101,8 +101,10 @@ public class FileTests : IDisposable {
     File.WriteAllText(run.Path("longer.txt"), "01234567890");
     File.WriteAllText(run.Path("readonly.txt"), "0123456789");
     File.SetAttributes(run.Path("readonly.txt"), FileAttributes.ReadOnly);
+    File.WriteAllText(run.Path("zone.txt"), "0123456789");
+    File.WriteAllText(run.Path("zone.txt:Zone.Identifier"), "[ZoneTransfer]");
     var output = run.Run("""
-      for (const name of ['same', 'other', 'longer', 'readonly'])
+      for (const name of ['same', 'other', 'longer', 'readonly', 'zone'])
         Console.WriteLine(name + ' ' + await File.compareAsync(dir + '/a.txt', dir + '/' + name + '.txt'));
       try { await File.compareAsync(dir + '/a.txt', ''); } catch (e) { Console.WriteLine(e.message); }
       """);
@@ -111,6 +113,7 @@ public class FileTests : IDisposable {
       other false
       longer false
       readonly false
+      zone false
       Es wurde kein Wert für den Parameter 'secondFile' bereitgestellt (Parameter 'secondFile')
 
       """, output);
