@@ -16,8 +16,14 @@ public class DirectoryAndPathTests : IDisposable {
   [Fact]
   public void CopyMoveCreateDeleteAndExists() {
     MakeTree();
-    var output = run.Run("""
-      await Directory.copyAsync(dir + '/src', dir + '/copy', false);
+    File.WriteAllText(run.Path("src/sub/src.txt"), "s");
+    // A relative source, whose name also stands in a file name below it.
+    var workingDirectory = Directory.GetCurrentDirectory();
+    Directory.SetCurrentDirectory(run.Dir);
+    string output;
+    try {
+      output = run.Run("""
+      await Directory.copyAsync('src', 'copy', false);
       await Directory.moveAsync(dir + '/copy', dir + '/moved');
       await Directory.createDirectoryAsync(dir + '/new/inner');
       try { await Directory.deleteAsync(dir + '/src', false); } catch (e) { Console.WriteLine('not empty'); }
@@ -25,8 +31,11 @@ public class DirectoryAndPathTests : IDisposable {
       for (const name of ['src', 'copy', 'moved', 'new/inner'])
         Console.WriteLine(name + ' ' + await Directory.existsAsync(dir + '/' + name));
       """);
+    } finally {
+      Directory.SetCurrentDirectory(workingDirectory);
+    }
     Assert.Equal("not empty\nsrc false\ncopy false\nmoved true\nnew/inner true\n", output);
-    Assert.Equal(["moved/a.txt", "moved/noext", "moved/sub/b.log", "moved/sub/deep/c.txt"],
+    Assert.Equal(["moved/a.txt", "moved/noext", "moved/sub/b.log", "moved/sub/deep/c.txt", "moved/sub/src.txt"],
       Directory.GetFiles(run.Path("moved"), "*", SearchOption.AllDirectories).Select(file => Path.GetRelativePath(run.Dir, file)).Order());
   }
 

@@ -33,16 +33,17 @@ public static class CosmoDirectory
     {
         // The whole subfolder tree is created before any file is copied, so every target folder
         // exists when its file arrives. Example: C:\a\x\y under source C:\a becomes D:\b\x\y for
-        // destination D:\b.
+        // destination D:\b. Only the path below the source is kept, so a folder whose name
+        // contains the source's name is not renamed.
         foreach (string dirPath in Directory.GetDirectories(sourceDirectoryPath, "*", SearchOption.AllDirectories))
-            Directory.CreateDirectory(dirPath.Replace(sourceDirectoryPath, destDirectoryPath));
+            Directory.CreateDirectory(Path.Combine(destDirectoryPath, Path.GetRelativePath(sourceDirectoryPath, dirPath)));
 
         //Copy all the files & Replaces any files with the same name
         foreach (string newPath in Directory.GetFiles(sourceDirectoryPath, "*.*", SearchOption.AllDirectories))
         {
             // Each file path is mapped the same way as the folders, so C:\a\x\f.txt goes to
             // D:\b\x\f.txt. The overwrite flag is passed through unchanged for every file.
-            await CosmoFile.copyAsync(newPath, newPath.Replace(sourceDirectoryPath, destDirectoryPath), overwrite);
+            await CosmoFile.copyAsync(newPath, Path.Combine(destDirectoryPath, Path.GetRelativePath(sourceDirectoryPath, newPath)), overwrite);
         }
     }
 
@@ -159,9 +160,8 @@ public static class CosmoDirectory
     /// <returns>Der Oberordner.</returns>
     public static string getParent(string path)
     {
-        // For a root path such as C:\, Directory.GetParent returns null, so reading FullName
-        // throws there.
-        return Directory.GetParent(path).FullName;
+        // For a root path such as C:\, Directory.GetParent returns null, and so does this.
+        return Directory.GetParent(path)?.FullName;
     }
     
     /// <summary>
