@@ -36,7 +36,11 @@ public class ProcessTests : IDisposable {
         new Promise(resolve => process.addExitBinding(async (self, code) => { await null; resolve('exit ' + code); }))];
       await process.startAsync(true);
       Console.WriteLine((await Promise.all(received)).join(', '));
+      const shell = Environment.createProcess('/bin/sh', '-c "exit 6"');
+      shell.useShellExecute = true;
+      await shell.startAsync(true);
+      Console.WriteLine('shell ' + shell.exitCode);
       """);
-    Assert.Equal("-c \"echo one; echo two >&2; exit 4\"\nout one, err two, exit 4\n", output);
+    Assert.Equal("-c \"echo one; echo two >&2; exit 4\"\nout one, err two, exit 4\nshell 6\n", output);
   }
 }

@@ -247,10 +247,10 @@ public class CosmoProcess : IDisposable, Calvalor.Scripting.SDKCore.Interfaces.I
         }
         
         _process = new Process();
-        // Standard input is always redirected so writeLineAsync and writeAsync can type into the
-        // program; this also requires UseShellExecute to be false, so a script that sets
-        // useShellExecute to true without handlers gets an exception from Start.
-        _processStartInfo.RedirectStandardInput = true;
+        // Standard input is redirected so writeLineAsync and writeAsync can type into the program;
+        // redirection requires UseShellExecute to be false, so a process started through the shell
+        // gets no input stream.
+        _processStartInfo.RedirectStandardInput = !_processStartInfo.UseShellExecute;
         // Each stream is redirected only when a handler exists; redirecting without reading could
         // fill the pipe buffer and stall the child process.
         _processStartInfo.RedirectStandardError = _onErrorOutputReceived is not null;
