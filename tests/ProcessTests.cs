@@ -21,8 +21,14 @@ public class ProcessTests : IDisposable {
       Console.WriteLine((await Promise.all(received)).join(', '));
       Console.WriteLine(process.exitCode + ' ' + process.hasExited);
       process.dispose();
+      const failing = Environment.createProcess('/bin/sh', ['-c', 'echo out; echo err >&2; exit 5']);
+      failing.addOutputBinding((self, line) => { throw new Error('output'); });
+      failing.addErrorBinding(async (self, line) => { throw new Error('error'); });
+      const failed = new Promise(resolve => failing.addExitBinding((self, code) => { resolve(code); throw new Error('exit'); }));
+      await failing.startAsync(true);
+      Console.WriteLine('failing ' + await failed);
       """);
-    Assert.Equal("/bin/sh 2 true\nout got hello, err oops, exit 3\n3 true\n", output);
+    Assert.Equal("/bin/sh 2 true\nout got hello, err oops, exit 3\n3 true\nfailing 5\n", output);
   }
 
   [Fact]
@@ -42,5 +48,23 @@ public class ProcessTests : IDisposable {
       Console.WriteLine('shell ' + shell.exitCode);
       """);
     Assert.Equal("-c \"echo one; echo two >&2; exit 4\"\nout one, err two, exit 4\nshell 6\n", output);
+  }
+
+  [Fact]
+  public void ExitBindingWhileTheScriptPollsHasExited() {
+    // The exit binding ran inside Process's lock, which hasExited takes too; that deadlocked. The
+    // script runs on a thread of its own, as on the example's main thread.
+    var running = Task.Factory.StartNew(() => run.Run("""
+      for (let i = 0; i < 1000; i++) {
+        const process = Environment.createProcess('/bin/sh', ['-c', 'exit 2']);
+        const exited = new Promise(resolve => process.addExitBinding((self, code) => resolve(code)));
+        await process.startAsync(false);
+        while (!process.hasExited) {}
+        await exited;
+      }
+      Console.WriteLine('done');
+      """), TaskCreationOptions.LongRunning);
+    Assert.True(running.Wait(TimeSpan.FromSeconds(60)), "the script hung");
+    Assert.Equal("done\n", running.Result);
   }
 }

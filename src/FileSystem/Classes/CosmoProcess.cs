@@ -183,9 +183,13 @@ public class CosmoProcess : IDisposable, Calvalor.Scripting.SDKCore.Interfaces.I
         get
         {
             // Refresh discards cached state; ExitCode still throws if the process has not exited
-            // or was never started.
-            _process.Refresh();
-            return _process.ExitCode;
+            // or was never started. Process holds this lock while it raises Exited, so the exit
+            // handler never reads the exit state that Refresh has just cleared.
+            lock (_process)
+            {
+                _process.Refresh();
+                return _process.ExitCode;
+            }
         }
     }
     
@@ -196,8 +200,11 @@ public class CosmoProcess : IDisposable, Calvalor.Scripting.SDKCore.Interfaces.I
     {
         get
         {
-            _process.Refresh();
-            return _process.HasExited;
+            lock (_process)
+            {
+                _process.Refresh();
+                return _process.HasExited;
+            }
         }
     }
     
@@ -289,7 +296,7 @@ public class CosmoProcess : IDisposable, Calvalor.Scripting.SDKCore.Interfaces.I
 
     /// <summary>
     /// Event handler signatures force async void; an exception thrown by a script callback here is
-    /// not observed by startAsync.
+    /// not observed by startAsync, so it is logged instead of ending the host.
     /// </summary>
     private async void _process_OutputDataReceived(object sender, DataReceivedEventArgs e)
     {
@@ -298,10 +305,17 @@ public class CosmoProcess : IDisposable, Calvalor.Scripting.SDKCore.Interfaces.I
         if (string.IsNullOrWhiteSpace(e.Data))
             return;
         
-        // If no output binding exists, the null-conditional yields a null Task and awaiting it
-        // throws; this only happens when the stream is redirected, which requires a binding at
-        // start time.
-        await _onStandardOutputReceived?.Invoke(TypeScriptInstance, e.Data);
+        try
+        {
+            // If no output binding exists, the null-conditional yields a null Task and awaiting it
+            // throws; this only happens when the stream is redirected, which requires a binding at
+            // start time.
+            await _onStandardOutputReceived?.Invoke(TypeScriptInstance, e.Data);
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, "{Function} failed", nameof(addOutputBinding));
+        }
     }
 
     private async void _process_ErrorDataReceived(object sender, DataReceivedEventArgs e)
@@ -309,7 +323,14 @@ public class CosmoProcess : IDisposable, Calvalor.Scripting.SDKCore.Interfaces.I
         if (string.IsNullOrWhiteSpace(e.Data))
             return;
         
-        await _onErrorOutputReceived?.Invoke(TypeScriptInstance, e.Data);
+        try
+        {
+            await _onErrorOutputReceived?.Invoke(TypeScriptInstance, e.Data);
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, "{Function} failed", nameof(addErrorBinding));
+        }
     }
 
     private async void _process_Exited(object sender, EventArgs e)
@@ -317,9 +338,20 @@ public class CosmoProcess : IDisposable, Calvalor.Scripting.SDKCore.Interfaces.I
         if (_onExited is null)
             return;
         
-        // Reads ExitCode from the field rather than the sender; if startAsync or Dispose has
-        // already replaced or cleared _process, this reads a different or null object.
-        await _onExited.Invoke(TypeScriptInstance, _process.ExitCode);
+        try
+        {
+            // Reads ExitCode from the sender, the process that exited, even if startAsync or
+            // Dispose has already replaced or cleared _process.
+            var exitCode = ((Process)sender).ExitCode;
+            // Process raises Exited while holding its own lock, which hasExited, exitCode and
+            // dispose also take on the script's thread; the binding therefore runs on the thread
+            // pool, outside that lock.
+            await Task.Run(() => _onExited.Invoke(TypeScriptInstance, exitCode));
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, "{Function} failed", nameof(addExitBinding));
+        }
     }
     
     /// <summary>
