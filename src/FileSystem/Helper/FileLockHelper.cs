@@ -289,6 +289,10 @@ namespace calvalor.SDK.FileSystem.Helper {
         } catch {
           // Ignoriere alle Fehler beim Zugriff auf Prozessinformationen
         }
+        // A process that does not lock the file is released at once.
+        if (!lockingProcesses.Contains(process)) {
+          process.Dispose();
+        }
       }
 
       // The returned Process objects are not disposed here; the caller owns them.

@@ -18,13 +18,21 @@ namespace calvalor.SDK.FileSystem.Helper {
     /// Informationen über die Prozesse, die die Datei gesperrt haben
     /// </summary>
     [SDKPropertyType(typeof(ProcessInfo[]), false)]
-    public object lockingProcessInfos => lockingProcesses.Select(p => new ProcessInfo {
-      id = p.Id,
-      processName = p.ProcessName,
-      handleCount = p.HandleCount,
-      mainWindowHandle = p.MainWindowHandle,
-      handle = p.Handle,
-      machineName = p.MachineName
+    public object lockingProcessInfos => lockingProcesses.Select(p => {
+      // ProcessName and Handle throw for a process that has exited since detection or may not be
+      // inspected; as in getSummary, such a process keeps its PID.
+      try {
+        return new ProcessInfo {
+          id = p.Id,
+          processName = p.ProcessName,
+          handleCount = p.HandleCount,
+          mainWindowHandle = p.MainWindowHandle,
+          handle = p.Handle,
+          machineName = p.MachineName
+        };
+      } catch {
+        return new ProcessInfo { id = p.Id };
+      }
     }).ToArray().ConvertToJsArray();
     /// <summary>
     /// Methode, mit der die Sperrung erkannt wurde
