@@ -51,7 +51,7 @@ public class ProcessTests : IDisposable {
   }
 
   [Fact]
-  public void ExitBindingWhileTheScriptPollsHasExited() {
+  public async Task ExitBindingWhileTheScriptPollsHasExited() {
     // The exit binding ran inside Process's lock, which hasExited takes too; that deadlocked. The
     // script runs on a thread of its own, as on the example's main thread.
     var running = Task.Factory.StartNew(() => run.Run("""
@@ -64,7 +64,7 @@ public class ProcessTests : IDisposable {
       }
       Console.WriteLine('done');
       """), TaskCreationOptions.LongRunning);
-    Assert.True(running.Wait(TimeSpan.FromSeconds(60)), "the script hung");
-    Assert.Equal("done\n", running.Result);
+    Assert.True(await Task.WhenAny(running, Task.Delay(TimeSpan.FromSeconds(60))) == running, "the script hung");
+    Assert.Equal("done\n", await running);
   }
 }
