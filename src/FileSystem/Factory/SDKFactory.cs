@@ -29,7 +29,7 @@ namespace calvalor.SDK.FileSystem.Factory {
     /// <param name="parameters">Weitere Parameter des Moduls</param>
     public static void AppendModuleContext(IDictionary<string, object> map, Dictionary<string, object> parameters) {
       // The module parameters are not used; the given map is extended in place.
-      AppendModulaHostTypeMap(map);
+      AppendModuleHostTypeMap(map);
     }
 
     #region Methods to expose
@@ -52,7 +52,7 @@ namespace calvalor.SDK.FileSystem.Factory {
     #endregion
 
     #region HostTypeMap, can be used in IModule Implementations
-    private static IDictionary<string, object> AppendModulaHostTypeMap(IDictionary<string, object> map = null) {
+    private static IDictionary<string, object> AppendModuleHostTypeMap(IDictionary<string, object> map = null) {
       // With a null map the types go into a new dictionary, which is what gets returned.
       if (map == null) {
         map = new Dictionary<string, object>();
