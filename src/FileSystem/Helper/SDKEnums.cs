@@ -1,2 +1,0 @@
-namespace calvalor.SDK.FileSystem.Helper {
-}
